@@ -1,0 +1,35 @@
+// Stand-in for the Unity Ads service (UnityEngine.Advertisements), not the service itself: no ad network
+// can be had here. The ad is ready and reports Finished when shown, unless a test sets another readiness
+// or result.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult
+    {
+        Failed,
+        Skipped,
+        Finished
+    }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool ready = true;
+        public static ShowResult result = ShowResult.Finished;
+
+        public static bool IsReady(string placementId)
+        {
+            return ready;
+        }
+
+        public static void Show(string placementId, ShowOptions options)
+        {
+            options.resultCallback(result);
+        }
+    }
+}
