@@ -37,7 +37,7 @@ public class LevelManager : MonoBehaviour
         {
             // Unlocking only adds one, and UI calls this only when the level being played is the
             // highest reached.
-            PlayerPrefs.SetInt("lvlreached", PlayerPrefs.GetInt("lvlreached") + 1);
+            PlayerPrefs.SetInt("lvlreached", PlayerPrefs.GetInt("lvlreached", 1) + 1);
             lvlupTxt.text = "New Level Unlocked!";
             Manager.UI.lvlUP();
         }

@@ -14,6 +14,7 @@ public class knockBack : MonoBehaviour
     {
         // Each knockback gives the player one more round.
         Player.instance.ammo++;
+        Manager.UI.ammoUpdate();
         minScale = transform.localScale.x;
         growing = true;
     }
