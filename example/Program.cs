@@ -17,7 +17,7 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            if (Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)))
+            if (Run(line))
                 Show();
         }
     }
@@ -25,8 +25,9 @@ public static class Program
     /// <summary>
     /// One command: its input or button, then one frame (or the frames it asks for).
     /// </summary>
-    static bool Run(string[] words)
+    public static bool Run(string command)
     {
+        string[] words = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         int frames = 1;
         float number = words.Length > 1 && float.TryParse(words[1], out float n) ? n : 0;
         switch (words.FirstOrDefault())

@@ -41,7 +41,7 @@ public static class Scenes
             button.AddComponent<Button>();
             button.AddComponent<LvlUI>().ID = id;
         }
-        Make("SceneManager").AddComponent<_SceneManager>().gStartTimer = 1;
+        Make("SceneManager").AddComponent<_SceneManager>().gStartTimer = 2;
         GameObject turret = Make("Player");
         turret.transform.rotation = Quaternion.Euler(0, 0, 30);
         turret.AddComponent<Rigidbody>();

@@ -98,12 +98,15 @@ namespace UnityEngine
     /// </summary>
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float z, w;
         public static readonly Quaternion identity = Euler(0, 0, 0);
 
+        /// <summary>
+        /// The turn is taken between -180 and 180 degrees, so a small turn to the right has a negative z.
+        /// </summary>
         public static Quaternion Euler(float x, float y, float z)
         {
-            float half = z * Mathf.Deg2Rad / 2;
+            float half = ((z % 360 + 540) % 360 - 180) * Mathf.Deg2Rad / 2;
             return new Quaternion { z = MathF.Sin(half), w = MathF.Cos(half) };
         }
 
