@@ -24,8 +24,9 @@ public class Tutorial : MonoBehaviour
             yield return 0;
             yield return new WaitForSeconds(.045f);
         }
-        canChange = true;
-        // At step 5 the player must shoot an enemy to advance, so no continue prompt is shown.
+        // At step 5 the player must shoot an enemy to advance, so a tap doesn't and no continue
+        // prompt is shown.
+        canChange = txtcount != 5;
         if (txtcount != 5)
             continueTxt.gameObject.SetActive(true);
     }
@@ -90,7 +91,7 @@ public class Tutorial : MonoBehaviour
                 // Finishing restarts the scene through the fader as level 1, now unlocked.
                 Manager.fader.Reload();
                 myTxt.gameObject.SetActive(false); continueTxt.transform.parent.gameObject.SetActive(false);
-                PlayerPrefs.SetInt("lvlreached", 1);
+                PlayerPrefs.SetInt("lvlreached", Mathf.Max(1, PlayerPrefs.GetInt("lvlreached", 1)));
                 PlayerPrefs.SetInt("lvl", 1);
                 break;
         }
@@ -143,5 +144,7 @@ public class Tutorial : MonoBehaviour
     public void EnemyShot()
     {
         print("EnemyShot!!!!");
+        // Stops the step 5 text if it is still typing.
+        StopAllCoroutines();
         ChangeTxt();}
 }

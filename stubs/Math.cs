@@ -159,6 +159,11 @@ namespace UnityEngine
             return MathF.Abs(f);
         }
 
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
+
         public static float Clamp01(float value)
         {
             return Math.Clamp(value, 0, 1);

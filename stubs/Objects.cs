@@ -237,6 +237,12 @@ namespace UnityEngine
             running.Step();
         }
 
+        public void StopAllCoroutines()
+        {
+            routines.ForEach(r => r.done = true);
+            routines.Clear();
+        }
+
         internal override Component CopyTo(GameObject owner)
         {
             MonoBehaviour copy = (MonoBehaviour)base.CopyTo(owner);
@@ -258,7 +264,7 @@ namespace UnityEngine
             }
             foreach (Routine routine in routines.ToList())
             {
-                if (routine.frame < Host.frame && Host.time >= routine.resume)
+                if (!routine.done && routine.frame < Host.frame && Host.time >= routine.resume)
                     routine.Step();
             }
             routines.RemoveAll(r => r.done);

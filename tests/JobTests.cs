@@ -192,11 +192,12 @@ public class JobTests
     [Fact]
     public void TheTutorialTeachesStepByStepAndRestartsAsLevelOne()
     {
+        PlayerPrefs.SetInt("lvlreached", 3);
         Play(0);
         foreach (string input in new[] { "tap", "tap", "tap", "tap", "space" })
             Run("wait 6", input);
+        Run("wait 3", "tap");
         Assert.Equal(5, Manager.Tut.txtcount);
-        Run("wait 2");
         Aim(All<Enemy>().Single().transform.position);
         Run("space", "wait 1.5");
         Assert.Equal(6, Manager.Tut.txtcount);
@@ -204,7 +205,7 @@ public class JobTests
         Assert.Empty(All<Tutorial>());
         Assert.True(Manager.Enemy.enabled);
         Assert.Equal(1, PlayerPrefs.GetInt("lvl"));
-        Assert.Equal(1, PlayerPrefs.GetInt("lvlreached"));
+        Assert.Equal(3, PlayerPrefs.GetInt("lvlreached"));
     }
 
     [Fact]
