@@ -239,7 +239,6 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            routines.ForEach(r => r.done = true);
             routines.Clear();
         }
 
@@ -264,7 +263,7 @@ namespace UnityEngine
             }
             foreach (Routine routine in routines.ToList())
             {
-                if (!routine.done && routine.frame < Host.frame && Host.time >= routine.resume)
+                if (routine.frame < Host.frame && Host.time >= routine.resume)
                     routine.Step();
             }
             routines.RemoveAll(r => r.done);
