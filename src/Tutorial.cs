@@ -37,12 +37,12 @@ public class Tutorial : MonoBehaviour
         // The tutorial only runs on level 0; on other levels it starts the spawner and removes
         // itself.
         if (PlayerPrefs.GetInt("lvl", 0) == 0)
-            start();
+            StartTutorial();
         else
         { Manager.Enemy.enabled = true; Destroy(gameObject); }
     }
 
-    void start()
+    void StartTutorial()
     {
         print("Tutorial is starting");
         tut = true;     

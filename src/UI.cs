@@ -26,10 +26,10 @@ public class UI : MonoBehaviour
     {
         ammoBoard.text = "Ammo:" + Player.instance.ammo;
     }
-    public void Pause(bool SetActive)
+    public void Pause(bool paused)
     {
-        Time.timeScale = SetActive ? 0 : 1;
-        pause.SetActive(SetActive);
+        Time.timeScale = paused ? 0 : 1;
+        pause.SetActive(paused);
     }
     /// <summary>
     /// Pauses the game and shows one of three random ad prompts; Range(0,3) returns 0 to 2.
@@ -63,12 +63,12 @@ public class UI : MonoBehaviour
     /// </summary>
     public void gOver()
     {
-        Text B = gOverUI.transform.FindChild("BestScoreBoard").GetComponent<Text>();
-        string str = "HighScore" + PlayerPrefs.GetInt("lvl", 1);
+        Text bestScoreBoard = gOverUI.transform.FindChild("BestScoreBoard").GetComponent<Text>();
+        string highScoreKey = "HighScore" + PlayerPrefs.GetInt("lvl", 1);
         gOverUI.SetActive(true);
-        if (Manager.Enemy.score > PlayerPrefs.GetInt(str, 0))
-            PlayerPrefs.SetInt(str, Manager.Enemy.score);
-        B.text = "Best Score:" + PlayerPrefs.GetInt(str, 0);
+        if (Manager.Enemy.score > PlayerPrefs.GetInt(highScoreKey, 0))
+            PlayerPrefs.SetInt(highScoreKey, Manager.Enemy.score);
+        bestScoreBoard.text = "Best Score:" + PlayerPrefs.GetInt(highScoreKey, 0);
         // Only playing the highest unlocked level can unlock the next one.
         if (PlayerPrefs.GetInt("lvlreached", 1) == PlayerPrefs.GetInt("lvl", 1))
             Manager.Lvl.LvlUP();
